@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// デバッグ用ボタンクラス
+/// </summary>
+public class DebugButton : MonoBehaviour
+{
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SoundSetting : MonoBehaviour
+{
+    public Sprite BgmOn;
+    public Sprite BgmOff;
+
+    public Image ImageMusic;
+
+    private bool _IsOn = true;
+
+    void Start ()
+    {
+        Singleton<SaveManager>.Instance.Load();
+
+        _IsOn = Singleton<SaveManager>.Instance.Config.IsSound;
+
+        ImageMusic.sprite = _IsOn ? BgmOn : BgmOff;
+    }
+
+    void Update ()
+    {
+    }
+
+    //ボタン押したら呼ぶ
+    public void OnClick()
+    {
+        if (!Singleton<FadeManager>.Instance.IsTransition ) {
+            return;
+        }
+
+        _IsOn = !_IsOn;
+
+        ImageMusic.sprite = _IsOn ? BgmOn : BgmOff;
+
+        Singleton<SaveManager>.Instance.Config.IsSound = _IsOn;
+        Singleton<SaveManager>.Instance.Save();
+
+        Singleton<SoundManager>.Instance.BgmConfigVolume = _IsOn ? 1f : 0f;
+    }
+}
