@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// inspectorにボタンを表示するアトリビュート
 /// </summary>
-[AttributeUsage(AttributeTargets.Method, Inherited = true, AllowMultiple = true)]
+[AttributeUsage(AttributeTargets.Method | AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
 public sealed class ButtonAttribute : PropertyAttribute
 {
 	public ButtonAttribute(string function, string name, params object[] parameters)

@@ -326,6 +326,10 @@ public class Define
 	public static readonly string EFT_BOOST_SECOND = "Effect/boost_second";
 	/// <summary> 壁ヒット時のエフェクトの格納先 </summary>
 	public static readonly string EFT_HIT_WALL = "Effect/EffectWall";
+	/// <summary> タップ時のエフェクトの格納先 </summary>
+	public static readonly string EFT_TAP = "Effect/tap";
+	/// <summary> 連続タップ時のエフェクトの格納先 </summary>
+	public static readonly string EFT_TAP2 = "Effect/tap2";
 	/// <summary> エネミー破壊力に応じたSEの格納先 </summary>
 	public static readonly string SOUND_BREAK_ENEMY = "Sound/Se/break_enemy";
 	/// <summary> エフェクト格納先ヒエラルキー </summary>

@@ -27,6 +27,8 @@ public class EffectManager : Singleton<EffectManager>
 		EFT_POWERUP8,
 		EFT_POWERUP9,
 		EFT_HITWALL,
+		EFT_TAP,
+		EFT_TAP2,
 		MAX,
 	};
 	
@@ -51,6 +53,8 @@ public class EffectManager : Singleton<EffectManager>
 		Define.EFT_POWERUP8,
 		Define.EFT_POWERUP9,
 		Define.EFT_HIT_WALL,
+		Define.EFT_TAP,
+		Define.EFT_TAP2,
 	};
 	
 	static int[] _PoolNum ={
@@ -73,6 +77,8 @@ public class EffectManager : Singleton<EffectManager>
 		1,
 		1,
 		30,
+		10,
+		10,
 	};
 	
 	Dictionary<Def, List<GameObject>> _ListPool = new Dictionary<Def, List<GameObject>>();
