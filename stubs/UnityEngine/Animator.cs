@@ -4,13 +4,20 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // ホスト用の仮コントローラー: 入口の状態と「パラメーター == 値 → 状態」の遷移 (どの状態からでも)
+    // ホスト用の仮コントローラー: 入口の状態、パラメーターの初期値と「パラメーター == 値 → 状態」の遷移 (どの状態からでも)
     public class AnimatorController : Object
     {
         internal readonly string entry;
+        internal readonly Dictionary<string, int> defaults = new Dictionary<string, int>();
         internal readonly List<(string parameter, int value, string to)> transitions = new List<(string, int, string)>();
 
         public AnimatorController(string entryState) { entry = entryState; name = entryState; }
+
+        public AnimatorController AddParameter(string parameter, int defaultValue)
+        {
+            defaults[parameter] = defaultValue;
+            return this;
+        }
 
         public AnimatorController AddTransition(string parameter, int value, string toState)
         {
@@ -39,7 +46,7 @@ namespace UnityEngine
         public AnimatorController runtimeAnimatorController
         {
             get { return _controller; }
-            set { _controller = value; _state = value?.entry ?? ""; _time = 0f; }
+            set { _controller = value; OnEngineEnable(); }
         }
 
         public int GetInteger(string name) => _params.TryGetValue(name, out int v) ? v : 0;
@@ -48,9 +55,10 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(_state, _time);
 
-        // 有効になるたび入口の状態から
+        // 有効になるたび入口の状態とパラメーターの初期値から
         internal override void OnEngineEnable()
         {
+            _params = _controller == null ? new Dictionary<string, int>() : new Dictionary<string, int>(_controller.defaults);
             _state = _controller?.entry ?? "";
             _time = 0f;
         }
