@@ -1,0 +1,179 @@
+// スタート: シーンを登録して起動し、標準入力のコマンドを一行ずつ実行する
+using System;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+
+        Scenes.Register();
+        Host.Boot(args.Length > 0 ? args[0] : "title");
+
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            try
+            {
+                if (!Commands.Execute(line))
+                {
+                    break;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[Player] error: " + e);
+            }
+        }
+        return 0;
+    }
+}
+
+public static class Commands
+{
+    // 1 行のコマンドを実行する。quit なら false
+    public static bool Execute(string line)
+    {
+        line = line.Trim();
+        Console.WriteLine("> " + line);
+        int sp = line.IndexOf(' ');
+        string cmd = sp < 0 ? line : line.Substring(0, sp);
+        string arg = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+        switch (cmd)
+        {
+            case "":
+                break;
+            case "quit":
+                return false;
+            case "wait":
+                float sec;
+                if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out sec))
+                {
+                    Console.WriteLine("usage: wait SECONDS");
+                    break;
+                }
+                Host.Frames((int)Math.Round(sec * 30));
+                break;
+            case "tap":
+                Host.Press();
+                Host.Step();
+                Host.Release();
+                Host.Step();
+                break;
+            case "click":
+                Click(arg);
+                break;
+            case "push":
+                Parse.ParsePush.Deliver(arg);
+                Host.Step();
+                break;
+            case "look":
+                Look();
+                break;
+            default:
+                Console.WriteLine("unknown command: " + cmd + " (wait, tap, click, push, look, quit)");
+                break;
+        }
+        return true;
+    }
+
+    // "Canvas/Result/Retry" のようなパスでオブジェクトを探す (非アクティブも)
+    public static GameObject FindPath(string path)
+    {
+        string[] names = path.Split('/');
+        foreach (var root in Host.Roots)
+        {
+            if (root.name != names[0])
+            {
+                continue;
+            }
+            var t = root.transform;
+            for (int i = 1; i < names.Length && t != null; i++)
+            {
+                t = Child(t, names[i]);
+            }
+            if (t != null)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    static Transform Child(Transform t, string name)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            if (t.GetChild(i).name == name)
+            {
+                return t.GetChild(i);
+            }
+        }
+        return null;
+    }
+
+    static void Click(string path)
+    {
+        var go = FindPath(path);
+        var button = go != null ? go.GetComponent<Button>() : null;
+        if (button == null)
+        {
+            Console.WriteLine("no button at " + path);
+            return;
+        }
+        if (!Host.Click(button))
+        {
+            Console.WriteLine("not clickable: " + path);
+        }
+        Host.Step();
+    }
+
+    // 表示中の Text, Button, Image とボールの位置
+    static void Look()
+    {
+        foreach (var root in Host.Roots)
+        {
+            Look(root, root.name);
+        }
+        var game = GameManager.Instance;
+        if (game != null && game.BallObject != null)
+        {
+            var p = game.BallObject.transform.position;
+            Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ball ({0:F2}, {1:F2})", p.x, p.y));
+        }
+    }
+
+    static void Look(GameObject go, string path)
+    {
+        if (!go.activeInHierarchy)
+        {
+            return;
+        }
+        var text = go.GetComponent<Text>();
+        if (text != null)
+        {
+            Console.WriteLine("text " + path + " = " + (text.text ?? "").Replace("\n", "\\n"));
+        }
+        var button = go.GetComponent<Button>();
+        if (button != null)
+        {
+            Console.WriteLine("button " + path + " " + (button.interactable ? "on" : "off"));
+        }
+        var image = go.GetComponent<Image>();
+        if (image != null)
+        {
+            Console.WriteLine("image " + path + " " + (image.sprite != null ? image.sprite.name : "-"));
+        }
+        for (int i = 0; i < go.transform.childCount; i++)
+        {
+            var child = go.transform.GetChild(i).gameObject;
+            Look(child, path + "/" + child.name);
+        }
+    }
+}
