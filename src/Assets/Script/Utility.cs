@@ -111,7 +111,7 @@ public class Utility {
 				r = BigInteger.ToInt32( v / sel.Value );
 				var temp = v - sel.Value * ( int )r;
 				temp = temp / ( sel.Value / 100 );
-				r += BigInteger.ToInt32( temp ) * 0.01f;
+				r += BigInteger.ToInt32( temp ) * 0.01;
 			} else {
 				r = BigInteger.ToInt32( v );
 			}
