@@ -91,6 +91,9 @@ namespace Soomla.Store
     {
         static IStoreAssets _Assets;
 
+        // Host.Boot は新しいアプリの起動: 登録を忘れる
+        internal static void Forget() => _Assets = null;
+
         /// <summary>
         /// 商品を登録する。二度目は断る (Soomla と同じ)。
         /// </summary>

@@ -41,6 +41,7 @@ namespace UnityEngine
             World.GameTime = 0f;
             Physics2DWorld.Reset();
             Input.Reset();
+            Soomla.Store.SoomlaStore.Forget();
             Time.timeScale = 1f;
             Time.realtimeSinceStartup = 0f;
             Application.targetFrameRate = -1;
