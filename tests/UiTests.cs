@@ -1,0 +1,100 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J10 ポーズ, J12 サウンド, J15 プッシュ通知, J18 TestUI</summary>
+public class UiTests : Play
+{
+    const string PauseButton = "Canvas/Pause/ButtonPause";
+    const string Count = "Canvas/Pause/Count";
+
+    [Fact]
+    public void PauseStopsTimeOnlyDuringPlayAndResumeCountsThreeTwoOne()
+    {
+        Boot("game", save => { });
+        Assert.False(On(PauseButton));
+        Run("tap", "wait 1");
+        Assert.True(On(PauseButton));
+
+        Run("click " + PauseButton);
+        Assert.True(Shown("Canvas/Pause/Menu"));
+        Assert.Equal(0f, Time.timeScale);
+        float left = Game.Timer;
+        Run("wait 2");
+        Assert.Equal(left, Game.Timer);
+
+        Run("click Canvas/Pause/Menu/Resume");
+        Assert.False(Shown("Canvas/Pause/Menu"));
+        foreach (string n in new[] { "3", "2", "1" })
+        {
+            Assert.Equal(n, Text(Count));
+            Assert.Equal(left, Game.Timer);
+            Run("wait 1");
+        }
+        Run("wait 0.1");
+        Assert.False(Shown(Count));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Game.Timer < left);
+
+        // 発射後はポーズできない
+        Run("click Canvas/Shot/ButtonShot");
+        Assert.False(On(PauseButton));
+    }
+
+    [Fact]
+    public void SoundButtonMutesSeAndBgmAndIsKeptForTheNextLaunch()
+    {
+        Boot("game", save => { });
+        Run("click Canvas/Sound");
+        Assert.Equal("sound_off", Find("Canvas/Sound").GetComponent<Image>().sprite.name);
+        Output();
+        Run("tap", "wait 1");
+        Assert.Equal(0f, Find("SoundManager/bgm").GetComponent<AudioSource>().volume);
+        PlayOut();
+        Assert.DoesNotContain("[Speaker] play ReleaseBall", Output());
+
+        // 次の起動もオフのまま。オンに戻すと鳴る
+        Boot("game");
+        Assert.Equal("sound_off", Find("Canvas/Sound").GetComponent<Image>().sprite.name);
+        Run("click Canvas/Sound");
+        Assert.Equal("sound_on", Find("Canvas/Sound").GetComponent<Image>().sprite.name);
+        Run("tap", "wait 1");
+        Assert.Equal(1f, Find("SoundManager/bgm").GetComponent<AudioSource>().volume);
+        PlayOut();
+        Assert.Contains("[Speaker] play ReleaseBall", Output());
+    }
+
+    [Fact]
+    public void PushPayloadIsHandedToTheAndroidHelper()
+    {
+        Boot("title");
+        Run("push {\"alert\":\"hi\"}");
+        Assert.Contains("[Android] com.parse.ParsePushUnityHelper.handleParsePushNotificationReceived("
+            + "com.unity3d.player.UnityPlayer.currentActivity, \"{\"alert\":\"hi\"}\")", Output());
+    }
+
+    [Fact]
+    public void TestUiMovesTheBigValueFromLeftToRight()
+    {
+        Boot("test");
+        string start = Text("Canvas/TestUI/Start");
+        Assert.EndsWith("穣", start);
+        Run("click Canvas/TestUI/Move", "wait 0.5");
+        Assert.NotEqual(start, Text("Canvas/TestUI/Start"));
+        Assert.NotEqual("0 ", Text("Canvas/TestUI/End"));
+        Run("wait 1");
+        Assert.Equal("0 ", Text("Canvas/TestUI/Start"));
+        Assert.Equal(start, Text("Canvas/TestUI/End"));
+
+        Run("click Canvas/TestUI/Set");
+        Assert.Equal(start, Text("Canvas/TestUI/Start"));
+        Assert.Equal("0 ", Text("Canvas/TestUI/End"));
+    }
+
+    // 発射してボールが力尽きるまで
+    static void PlayOut()
+    {
+        Run("click Canvas/Shot/ButtonShot");
+        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
+    }
+}
