@@ -15,6 +15,7 @@ public static class Program
 
         Scenes.Register();
         Host.Boot(args.Length > 0 ? args[0] : "title");
+        Host.Step(); // 最初のフレーム (Start) を済ませてから操作を受ける
 
         string line;
         while ((line = Console.ReadLine()) != null)
