@@ -84,20 +84,8 @@ namespace System.Numerics
             string digits = dot < 0 ? s : s.Remove(dot, 1);
             // rate = p / 10^k
             Bcl p = Bcl.Parse(digits, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture);
-            Bcl q = Bcl.Pow(10, k);
-            Bcl num = multiplier * Bcl.Pow(exponent < 0 ? q : p, Math.Abs(exponent));
-            Bcl den = Bcl.Pow(exponent < 0 ? p : q, Math.Abs(exponent));
-            if (den.Sign < 0)
-            {
-                num = -num;
-                den = -den;
-            }
-            Bcl quotient = Bcl.DivRem(num, den, out Bcl remainder);
-            if (remainder.Sign < 0)
-            {
-                quotient -= 1;
-            }
-            return new BigInteger(quotient);
+            // floor(multiplier × p^e / 10^(k×e)) (値は正なので切り捨て)
+            return new BigInteger(multiplier * Bcl.Pow(p, exponent) / Bcl.Pow(10, k * exponent));
         }
 
         public override bool Equals(object obj)
