@@ -87,33 +87,14 @@ public static class Commands
     // "Canvas/Result/Retry" のようなパスでオブジェクトを探す (非アクティブも)
     public static GameObject FindPath(string path)
     {
-        string[] names = path.Split('/');
+        int slash = path.IndexOf('/');
+        string rootName = slash < 0 ? path : path.Substring(0, slash);
         foreach (var root in Host.Roots)
         {
-            if (root.name != names[0])
-            {
-                continue;
-            }
-            var t = root.transform;
-            for (int i = 1; i < names.Length && t != null; i++)
-            {
-                t = Child(t, names[i]);
-            }
+            var t = root.name != rootName ? null : slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
             if (t != null)
             {
                 return t.gameObject;
-            }
-        }
-        return null;
-    }
-
-    static Transform Child(Transform t, string name)
-    {
-        for (int i = 0; i < t.childCount; i++)
-        {
-            if (t.GetChild(i).name == name)
-            {
-                return t.GetChild(i);
             }
         }
         return null;

@@ -137,24 +137,11 @@ namespace UnityEngine
             if (!any) World.Error($"SendMessage {methodName} has no receiver!");
         }
 
-        // 名前 (または "a/b" のパス) でアクティブなシーンのオブジェクトを探す
+        // 名前でアクティブなシーンのオブジェクトを探す
         public static GameObject Find(string name)
         {
-            string path = name.TrimStart('/');
-            int slash = path.IndexOf('/');
             foreach (GameObject go in World.Objects.ToArray())
-            {
-                if (go.destroyed || !go.activeInHierarchy) continue;
-                if (slash < 0)
-                {
-                    if (go.name == path) return go;
-                }
-                else if (go._transform._parent == null && go.name == path.Substring(0, slash))
-                {
-                    Transform t = go._transform.Find(path.Substring(slash + 1));
-                    if (t != null && t._go.activeInHierarchy) return t._go;
-                }
-            }
+                if (!go.destroyed && go.activeInHierarchy && go.name == name) return go;
             return null;
         }
     }

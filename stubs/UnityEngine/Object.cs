@@ -142,7 +142,7 @@ namespace UnityEngine
             foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                if (!engine && (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || !Serializable(f.FieldType))) continue;
+                if (!engine && (f.IsInitOnly || !f.IsPublic || !Serializable(f.FieldType))) continue;
                 f.SetValue(d, Copy(f.GetValue(s), map));
             }
         }
@@ -251,9 +251,6 @@ namespace UnityEngine
             return co;
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     public abstract class PropertyAttribute : Attribute { }
 
