@@ -1,7 +1,6 @@
 // Unity エンジンのスタンドイン: Coroutine / WaitForEndOfFrame / WWW (Unity ではない。毎フレーム 1 回進むだけのコルーチン)
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -9,44 +8,30 @@ namespace UnityEngine
     public sealed class Coroutine
     {
         internal readonly MonoBehaviour owner;
-        readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        readonly IEnumerator _routine;
         internal bool done;
         internal int lastFrame;
-        Coroutine _waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            _stack.Push(routine);
+            _routine = routine;
             lastFrame = World.Frame;
         }
 
-        // 毎フレームの再開 (このフレームにもう進んだもの、待っているコルーチンが終わっていないものは飛ばす)
+        // 毎フレームの再開 (このフレームにもう進んだものは飛ばす)
         internal void Resume()
         {
             if (done || lastFrame == World.Frame) return;
-            if (_waitFor != null && !_waitFor.done) return;
-            _waitFor = null;
             lastFrame = World.Frame;
             Advance();
         }
 
-        // 次の yield まで進める。入れ子の IEnumerator はその場で子として走らせる
+        // 次の yield (null, WaitForEndOfFrame, WWW) まで進める。次のフレームに再開
         internal void Advance()
         {
-            while (_stack.Count > 0)
-            {
-                IEnumerator top = _stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Console.Error.WriteLine(e); done = true; return; }
-                if (!more) { _stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator sub) { _stack.Push(sub); continue; }
-                if (y is Coroutine co) _waitFor = co;
-                return;   // null, WaitForEndOfFrame, WWW: 次のフレームに再開
-            }
-            done = true;
+            try { done = !_routine.MoveNext(); }
+            catch (Exception e) { Console.Error.WriteLine(e); done = true; }
         }
     }
 

@@ -199,8 +199,7 @@ namespace UnityEngine
             if (m == null) return false;
             try
             {
-                object r = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
-                if (r is System.Collections.IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e);
+                m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
             }
             catch (Exception e) { Console.Error.WriteLine(e); }
             return true;
