@@ -16,10 +16,10 @@ namespace UnityEngine
     // マウスボタン 0 だけ。Host.Press / Release の次のフレームの間だけ Down / Up が真
     public static class Input
     {
-        static bool _PressQueued, _ReleaseQueued, _Down, _Up, _Held;
+        static bool _PressQueued, _ReleaseQueued, _Down, _Up;
 
-        internal static void Press() { _PressQueued = true; _Held = true; }
-        internal static void Release() { _ReleaseQueued = true; _Held = false; }
+        internal static void Press() => _PressQueued = true;
+        internal static void Release() => _ReleaseQueued = true;
 
         internal static void BeginFrame()
         {
@@ -28,11 +28,10 @@ namespace UnityEngine
             _PressQueued = _ReleaseQueued = false;
         }
 
-        internal static void Reset() => _PressQueued = _ReleaseQueued = _Down = _Up = _Held = false;
+        internal static void Reset() => _PressQueued = _ReleaseQueued = _Down = _Up = false;
 
         public static bool GetMouseButtonDown(int button) => button == 0 && _Down;
         public static bool GetMouseButtonUp(int button) => button == 0 && _Up;
-        public static bool GetMouseButton(int button) => button == 0 && _Held;
     }
 
     public static class Application

@@ -65,7 +65,6 @@ namespace UnityEngine
     {
         readonly float[] _times, _values;
 
-        public AnimationCurve() : this(new float[0], new float[0]) { }
         public AnimationCurve(float[] times, float[] values) { _times = times; _values = values; }
 
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
@@ -73,7 +72,6 @@ namespace UnityEngine
 
         public float Evaluate(float time)
         {
-            if (_times.Length == 0) return 0f;
             if (time <= _times[0]) return _values[0];
             for (int i = 1; i < _times.Length; i++)
                 if (time <= _times[i])
