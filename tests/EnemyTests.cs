@@ -60,7 +60,7 @@ public class EnemyTests : Play
 
         // 結果画面でボスの秘密 (TextBoss[0]) を出きるたびにタップで読み進める
         Assert.True(Until(() => Shown("Canvas/ResultPopup"), 20));
-        Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }, 10));
+        OpenResult();
         foreach (string line in TutorialMessage.TextBoss[0])
         {
             Assert.True(Until(() => Shown("Canvas/Tutorial/Root/Arrow"), 5));

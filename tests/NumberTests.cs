@@ -8,9 +8,9 @@ public class NumberTests : Play
     public void ResultShowsAHugePointTotalInJapaneseUnits()
     {
         Boot("game", save => save.Param.Point = "1234567890123");
-        Run("tap", "click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
-        Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }));
+        Run("tap");
+        PlayOut();
+        OpenResult();
         Assert.Equal("1.23兆", Text("Canvas/Result/Point"));
     }
 

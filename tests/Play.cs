@@ -80,6 +80,16 @@ public abstract class Play : IDisposable
 
     protected static ParameterManager Param => ParameterManager.Instance;
 
+    /// <summary>発射してボールが力尽き、結果ポップアップが出るまで</summary>
+    protected static void PlayOut()
+    {
+        Run("click Canvas/Shot/ButtonShot");
+        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
+    }
+
+    /// <summary>数え上げの終わった結果ポップアップをタップで閉じて結果画面へ</summary>
+    protected static void OpenResult() => Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }));
+
     /// <summary>条件が満たされるまでフレームを進める (最大 sec 秒)</summary>
     protected static bool Until(Func<bool> done, float sec = 60f)
     {

@@ -42,7 +42,7 @@ public class ResultScreenTests : Play
 
         // 起動時のサインインに失敗していたら、結果画面にサインインボタン
         ParameterManager.RankingStatic = -1;
-        TapToResult();
+        OpenResult();
         Assert.False(Shown(Default + "RankingOn"));
         Run("click " + Default + "RankingOff/SignIn");
         Assert.Equal("1", Text(Default + "RankingOn/Rank"));
@@ -80,18 +80,13 @@ public class ResultScreenTests : Play
     // sec 秒遊んで (2 秒なら点が入る) 発射し、結果ポップアップまで
     static void Round(string sec)
     {
-        Run("tap", "wait " + sec, "click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
-    }
-
-    static void TapToResult()
-    {
-        Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }));
+        Run("tap", "wait " + sec);
+        PlayOut();
     }
 
     static void ToResult(string sec)
     {
         Round(sec);
-        TapToResult();
+        OpenResult();
     }
 }

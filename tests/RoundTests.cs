@@ -115,8 +115,7 @@ public class RoundTests : Play
         Boot("title", save => { save.Param.Point = "500"; save.Param.TotalPoint = "800"; });
         Run("wait 3", "tap");
         Assert.True(Until(() => Param.BoundNum > 0, 3));
-        Run("click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup"), 20));
+        PlayOut();
         BigInteger get = Param.GetPoint;
         Assert.True(get > 0);
 
@@ -149,9 +148,9 @@ public class RoundTests : Play
     public void RetryFadesOutAndReloadsTheGameForANewRound()
     {
         Boot("game", save => { });
-        Run("wait 0.5", "tap", "click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup"), 10));
-        Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }, 10));
+        Run("wait 0.5", "tap");
+        PlayOut();
+        OpenResult();
 
         GameManager old = Game;
         Run("click Canvas/Result/Default/Retry");

@@ -76,9 +76,9 @@ public class ShopTests : Play
     // 一回遊んで結果画面からショップを開く
     static void ToShop()
     {
-        Run("tap", "click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
-        Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }));
+        Run("tap");
+        PlayOut();
+        OpenResult();
         Run("click Canvas/Result/Default/Shop");
         Assert.True(Shown("Canvas/Result/Shop"));
     }

@@ -27,13 +27,10 @@ public class TutorialTests : Play
 
     static void Shot()
     {
-        Run("tap", "click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup"), 20));
+        Run("tap");
+        PlayOut();
         OpenResult();
     }
-
-    // 数え上げの終わった結果ポップアップをタップで閉じて結果画面へ
-    static void OpenResult() => Assert.True(Until(() => { Run("tap"); return Shown("Canvas/Result"); }, 10));
 
     [Fact]
     public void FirstRunScriptFromSplashToTheSecondResult()

@@ -90,11 +90,4 @@ public class UiTests : Play
         Assert.Equal(start, Text("Canvas/TestUI/Start"));
         Assert.Equal("0 ", Text("Canvas/TestUI/End"));
     }
-
-    // 発射してボールが力尽きるまで
-    static void PlayOut()
-    {
-        Run("click Canvas/Shot/ButtonShot");
-        Assert.True(Until(() => Shown("Canvas/ResultPopup")));
-    }
 }
