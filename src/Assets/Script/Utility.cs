@@ -123,9 +123,9 @@ public class Utility {
 		} else if( r >= 100.0 ) {
 			r = Math.Floor( r * 10.0 ) / 10.0;
 		} else if( r >= 10.0 ) {
-			r = Math.Ceiling( r * Math.Pow( 10, 2 ) ) / Math.Pow( 10, 2 );
+			r = Math.Round( r * Math.Pow( 10, 2 ) ) / Math.Pow( 10, 2 );
 		} else {
-			r = Math.Ceiling( r * Math.Pow( 10, 2 ) ) / Math.Pow( 10, 2 );
+			r = Math.Round( r * Math.Pow( 10, 2 ) ) / Math.Pow( 10, 2 );
 		}
 
 		// 単位と合わせて返す
