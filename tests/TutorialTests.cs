@@ -44,8 +44,8 @@ public class TutorialTests : Play
         Assert.Equal(TutorialMessage.Text0.Concat(TutorialMessage.Text1), read);
         Assert.Equal(S.PreGame, Game.StatusGame);
 
-        // 開始: 反射の前でボールと時間が止まる
-        Run("tap");
+        // 開始: 反射の前でボールと時間が止まる。Shot の段より前の Shot ボタンは効かない
+        Run("tap", "click Canvas/Shot/ButtonShot", "wait 0.1");
         Assert.True(Game.IsGame);
         Assert.True(Until(() => Cmd == C.TextTap, 5));
         float timer = Game.Timer;

@@ -159,7 +159,8 @@ public class GameManager : Singleton<GameManager>
   /// </summary>
   public void OnPrepareShot()
   {
-    if (!IsGame)
+    // チュートリアルでは Shot の段に着くまで受け付けない
+    if (!IsGame || (TutorialManager.Instance.IsTutorial && TutorialManager.Instance.Type < TutorialCommand.Type.Shot))
     {
       return;
     }
