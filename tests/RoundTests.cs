@@ -57,7 +57,7 @@ public class RoundTests : Play
     [Fact]
     public void ShotLaunchesTheBallWithItsEnergyThroughTheEnemies()
     {
-        Boot("game", save => { save.Param.BallNum = 2; });
+        Boot("game", save => { save.Param.BallNum = 2; save.Param.BallPower = 50; });
         Assert.Single(Game.ChildUnitList);
         Run("wait 0.5", "tap");
         Assert.True(Until(() => Param.BoundNum > 0, 3));
@@ -69,18 +69,21 @@ public class RoundTests : Play
         Assert.True(Until(() => Game.StatusGame == S.Shot, 5));
         Assert.False(Game.ChildUnitList[0].gameObject.activeSelf);
         BigInteger energy = Param.Energy;
-        Assert.True(energy > 0);
         Assert.Equal(energy, Game.Ball.Vital);
         Run("wait 0.2");
         Assert.True(BallPos.y > 12f);
 
-        // 敵 (30 体は体力 2, 6 点、その先は 3, 7 点) を体力が尽きるまで壊し、尽きたら結果
-        Assert.True(Until(() => Shown("Canvas/ResultPopup"), 20));
+        // 道の上の敵 100 体, ボス 1, 149 体, ボス 2, 199 体 (体力計 18253) を一体も飛ばさず壊し、ボス 3 (20849) で尽きる
+        Assert.True(energy >= 18253 && energy < 18253 + 20849);
+        Assert.True(Until(() => Shown("Canvas/ResultPopup"), 40));
         Assert.Equal(0, Game.Ball.Vital);
-        int n0 = System.Math.Min(Param.BrokeNum, 30), n1 = Param.BrokeNum - n0;
-        Assert.InRange(BigInteger.ToInt32(energy) - (2 * n0 + 3 * n1), 0, 2);
-        Assert.Equal(6 * n0 + 7 * n1, BigInteger.ToInt32(Param.GetPoint));
+        Assert.True(Until(() => Text("Canvas/ResultPopup/TotalPoint") == "6.35万", 10));
+        Assert.Equal("450", Text("Canvas/ResultPopup/Broke"));
+        Assert.Equal("6.35万", Text("Canvas/ResultPopup/Point"));
+        SaveManager.Instance.Load();
+        Assert.Equal("63501", SaveManager.Instance.Param.Point);
         string log = Output();
+        Assert.Equal(3, log.Split("[Speaker] play BattleBoss").Length - 1);
         Assert.Contains("[Speaker] play BreakEnemy", log);
         Assert.Contains("[Speaker] play Dead", log);
     }

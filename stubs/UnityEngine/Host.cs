@@ -1,4 +1,4 @@
-// Unity エンジンのスタンドイン: ホスト (プレイヤーとテスト) が世界を組み立ててフレームを進める入口 (Unity にはない。host-api.md の取り決め)
+// Unity エンジンのスタンドイン: ホスト (プレイヤーとテスト) が世界を組み立ててフレームを進める入口 (Unity にはない。シーンとプレハブの登録, フレーム, 入力, クリック)
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -50,7 +50,7 @@ namespace UnityEngine
         public ContactPoint2D[] contacts { get; }
     }
 
-    // 物理の 1 ステップ: 動く剛体を速度で進め、その円コライダーと他のコライダーの接触を調べる
+    // 物理: 動く剛体を速度で進め、その円コライダーと他のコライダーの接触を調べる
     static class Physics2DWorld
     {
         class Contact { public bool trigger; public Vector2 point; }
@@ -61,9 +61,26 @@ namespace UnityEngine
 
         static bool Usable(Collider2D c) => !c.destroyed && c._enabled && c._go.activeInHierarchy;
 
+        // 1 回の小ステップで動く剛体が進む最大の距離 (これより短い接触も見逃さない)
+        const float MaxMove = 0.25f;
+
+        // 1 フレーム分: 速い剛体でも MaxMove ずつに分けて進め、そのたびに接触を調べる
         internal static void Step()
         {
-            float dt = Time.deltaTime;
+            float left = Time.deltaTime;
+            do
+            {
+                float speed = 0f;
+                foreach (Rigidbody2D rb in World.Live<Rigidbody2D>())
+                    if (!rb.isKinematic) speed = Math.Max(speed, rb.velocity.magnitude);
+                float dt = speed * left > MaxMove ? MaxMove / speed : left;
+                SubStep(dt);
+                left -= dt;
+            } while (left > 0f);
+        }
+
+        static void SubStep(float dt)
+        {
             var bodies = new List<Rigidbody2D>();
             foreach (Rigidbody2D rb in World.Live<Rigidbody2D>())
             {
