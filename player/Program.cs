@@ -109,11 +109,45 @@ public static class Commands
             Console.WriteLine("no button at " + path);
             return;
         }
-        if (!Host.Click(button))
+        if (Covered(go) || !Host.Click(button))
         {
             Console.WriteLine("not clickable: " + path);
         }
         Host.Step();
+    }
+
+    // 表示中のポップアップ背景より先に描かれる (背景の下にあって触れない) ボタンか
+    static bool Covered(GameObject button)
+    {
+        var popup = (PopupUI)GameObject.FindObjectOfType(typeof(PopupUI));
+        if (popup == null || !popup.PopupBg.activeInHierarchy)
+        {
+            return false;
+        }
+        Transform root = popup.PopupBg.transform;
+        while (root.parent != null)
+        {
+            root = root.parent;
+        }
+        return DrawnFirst(root, button.transform, popup.PopupBg.transform) == button.transform;
+    }
+
+    // 描く順 (親, 子を上から) にたどって a と b のうち先に描かれるほう
+    static Transform DrawnFirst(Transform t, Transform a, Transform b)
+    {
+        if (t == a || t == b)
+        {
+            return t;
+        }
+        for (int i = 0; i < t.childCount; i++)
+        {
+            var first = DrawnFirst(t.GetChild(i), a, b);
+            if (first != null)
+            {
+                return first;
+            }
+        }
+        return null;
     }
 
     // 表示中の Text, Button, Image とボールの位置

@@ -92,9 +92,6 @@ public static class Scenes
         var fade = manager.AddComponent<FadeManager>();
         var canvas = Obj("Canvas");
 
-        var popupBg = Img(canvas, "PopupBg", "popup_bg").gameObject;
-        popupBg.SetActive(false);
-
         // HUD
         var hud = Obj("Hud", canvas).AddComponent<Hud>();
         hud.TextEnergy = Label(hud.gameObject, "Energy", "0");
@@ -111,8 +108,12 @@ public static class Scenes
         var pauseObj = Obj("Pause", canvas);
         var pause = pauseObj.AddComponent<Pause>();
         var resume = pauseObj.AddComponent<Resume>();
-        pauseObj.AddComponent<PopupUI>().PopupBg = popupBg;
         pause.ButtonPause = Btn(pauseObj, "ButtonPause", pause.OnOpen);
+
+        // ポップアップ背景: HUD, 発射とポーズのボタンより上、その上に開くもの (ポーズメニュー以降) より下
+        var popupBg = Img(pauseObj, "PopupBg", "popup_bg").gameObject;
+        popupBg.SetActive(false);
+        pauseObj.AddComponent<PopupUI>().PopupBg = popupBg;
         pause.UI = Obj("Menu", pauseObj, false);
         Btn(pause.UI, "Resume", pause.OnResume);
         resume.UI = Label(pauseObj, "Count", "3").gameObject;

@@ -19,6 +19,13 @@ public class UiTests : Play
         Run("click " + PauseButton);
         Assert.True(Shown("Canvas/Pause/Menu"));
         Assert.Equal(0f, Time.timeScale);
+
+        // 背景の下のボタン (ポーズ, 発射) はもう押せない
+        Output();
+        Run("click " + PauseButton, "click Canvas/Shot/ButtonShot");
+        Assert.Equal(2, Output().Split("not clickable").Length - 1);
+        Assert.Equal(1, UIManager.Instance.StackPopup);
+        Assert.True(Game.IsGame);
         float left = Game.Timer;
         Run("wait 2");
         Assert.Equal(left, Game.Timer);
@@ -33,6 +40,8 @@ public class UiTests : Play
         }
         Run("wait 0.1");
         Assert.False(Shown(Count));
+        Assert.False(Shown("Canvas/Pause/PopupBg"));
+        Assert.False(UIManager.Instance.IsPopup);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Game.Timer < left);
 
