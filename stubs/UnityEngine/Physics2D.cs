@@ -70,22 +70,19 @@ namespace UnityEngine
             float left = Time.deltaTime;
             do
             {
+                List<Rigidbody2D> bodies = World.Live<Rigidbody2D>().FindAll(rb => !rb.isKinematic);
                 float speed = 0f;
-                foreach (Rigidbody2D rb in World.Live<Rigidbody2D>())
-                    if (!rb.isKinematic) speed = Math.Max(speed, rb.velocity.magnitude);
+                foreach (Rigidbody2D rb in bodies) speed = Math.Max(speed, rb.velocity.magnitude);
                 float dt = speed * left > MaxMove ? MaxMove / speed : left;
-                SubStep(dt);
+                SubStep(bodies, dt);
                 left -= dt;
             } while (left > 0f);
         }
 
-        static void SubStep(float dt)
+        static void SubStep(List<Rigidbody2D> bodies, float dt)
         {
-            var bodies = new List<Rigidbody2D>();
-            foreach (Rigidbody2D rb in World.Live<Rigidbody2D>())
+            foreach (Rigidbody2D rb in bodies)
             {
-                if (rb.isKinematic) continue;
-                bodies.Add(rb);
                 Vector2 v = rb.velocity;
                 rb.transform.position += new Vector3(v.x * dt, v.y * dt, 0f);
             }
