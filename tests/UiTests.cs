@@ -61,6 +61,7 @@ public class UiTests : Play
         Assert.Equal(0f, Find("SoundManager/bgm").GetComponent<AudioSource>().volume);
         PlayOut();
         Assert.DoesNotContain("[Speaker] play ReleaseBall", Output());
+        Assert.False(Find("SoundManager/bgm").GetComponent<AudioSource>().isPlaying);
 
         // 次の起動もオフのまま。オンに戻すと鳴る
         Boot("game");

@@ -191,6 +191,11 @@ public class SoundManager : Singleton<SoundManager>
                 _CurrentBgm.Stop();
             }
         }
+        else
+        {
+            //音なし設定でも止めておく
+            _CurrentBgm.Stop();
+        }
     }
 
     // BGMをポーズさせる
