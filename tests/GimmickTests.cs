@@ -34,6 +34,10 @@ public class GimmickTests : Play
         Run("wait 0.4");
         Assert.True(shaken);
         Assert.Equal(at, ball.position);
+        shaken = false;
+        ball.GetComponent<Shake>().StartShake(() => shaken = true, 0f);
+        Run("wait 0.1");
+        Assert.True(shaken);
 
         // タイマー: 時間が来たら一度呼んで消える
         int fired = 0;

@@ -37,7 +37,7 @@ public class Shake : MonoBehaviour
 
     private void UpdateShake()
     {
-        if (_LifeTime < 0f)
+        if (_LifeTime <= 0f)
         {
             //揺れ終わり
             transform.position = _SavePosition;
