@@ -103,10 +103,12 @@ public class TutorialText : MonoBehaviour {
 			var n = _Message.Substring( 0, l );
 			if( n.LastIndexOf( "<" ) >= 0 && n.LastIndexOf( "<" ) == n.Length - 1 ) {
 				var a = n.LastIndexOf( "<" );
-				a = _Message.IndexOf( "</", a + 1 );
-				a = _Message.IndexOf( ">", a + 1 );
-				_Timer = a+1;
-				n = _Message.Substring( 0, (int)_Timer );
+				a = System.Math.Max( a, _Message.IndexOf( "</", a ) );
+				a = _Message.IndexOf( ">", a );
+				if( a >= 0 ) {
+					_Timer = a+1;
+					n = _Message.Substring( 0, (int)_Timer );
+				}
 			}
 			// 表示文字設定.
 			Text.text = n;
