@@ -20,7 +20,7 @@ public class RankingUtility
 				ILeaderboard lb = Social.CreateLeaderboard ();
 				lb.id = Define.RANKING_ID;
 				lb.LoadScores( (result) => {
-					if(CallbackRanking != null){
+					if(result && lb.localUserScore != null && CallbackRanking != null){
 						CallbackRanking.Invoke(lb.localUserScore.rank);
 					}
 				});
@@ -44,7 +44,7 @@ public class RankingUtility
 				ILeaderboard lb = Social.CreateLeaderboard ();
 				lb.id = Define.RANKING_ID;
 				lb.LoadScores( (result) => {
-					if(CallbackRanking != null){
+					if(result && lb.localUserScore != null && CallbackRanking != null){
 						CallbackRanking.Invoke(lb.localUserScore.rank);
 					}
 				});
