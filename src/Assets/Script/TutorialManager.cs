@@ -189,6 +189,7 @@ public class TutorialManager : Singleton<TutorialManager> {
 		// コマンドパラメタ取得.
 		_Cmd = command.Command;
 		_Param = command.Param;
+		_Button = _Cmd == TutorialCommand.Cmd.TapButton ? ( TutorialCommand.Button )_Param : TutorialCommand.Button.None;
 		_Result = null;
 		_Update = null;
 		IsEndAction = false;
