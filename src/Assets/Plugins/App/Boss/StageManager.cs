@@ -301,7 +301,7 @@ public class StageManager : Singleton<StageManager> {
 				}
 			}
 			else {
-				int num = appearLv - _EnemySetIndexLow + _EnemySetIndexHigh;
+				int num = appearLv + 1 - _EnemySetIndexLow + _EnemySetIndexHigh;
 				if ( num >= ShowEnemyNum ) {
 					break;
 				}
