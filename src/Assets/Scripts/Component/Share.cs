@@ -48,11 +48,11 @@ public class Share : MonoBehaviour
             Debug.Log(ImagePath + " " + File.Exists(ImagePath) + " " + Define.SHARE_TWITTER_COMMENT);
 
             // android OSのランタイム
-            AndroidJavaClass cUnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject oCurrentActivity = cUnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
+            using AndroidJavaClass cUnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            using AndroidJavaObject oCurrentActivity = cUnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            using AndroidJavaClass uri = new AndroidJavaClass("android.net.Uri");
 
-            AndroidJavaObject oIntent = new AndroidJavaObject("android.content.Intent");
+            using AndroidJavaObject oIntent = new AndroidJavaObject("android.content.Intent");
             oIntent.Call<AndroidJavaObject>("setPackage", "com.twitter.android");
             oIntent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
             oIntent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", Define.SHARE_TWITTER_COMMENT);
@@ -69,9 +69,6 @@ public class Share : MonoBehaviour
                 oIntent.Call<AndroidJavaObject>("setType", "text/plain");
             }
             oCurrentActivity.Call("startActivity", oIntent);
-
-            oIntent.Dispose();
-            oCurrentActivity.Dispose();
         }
         catch (System.Exception)
         {
