@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>J1 起動, J2 セーブデータ</summary>
+/// <summary>起動, セーブデータ</summary>
 public class BootTests : Play
 {
     [Fact]

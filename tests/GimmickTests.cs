@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J17 エフェクトのプール, 壁ヒット, 揺れ, タイマー, ステージの仕掛け</summary>
+/// <summary>エフェクトのプール, 壁ヒット, 揺れ, タイマー, ステージの仕掛け</summary>
 public class GimmickTests : Play
 {
     [Fact]

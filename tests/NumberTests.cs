@@ -1,7 +1,7 @@
 using System.Numerics;
 using Xunit;
 
-/// <summary>J16 大きな数: 万/億/兆… の表示, 無限大, BigInteger の決まり</summary>
+/// <summary>大きな数: 万/億/兆… の表示, 無限大, BigInteger の決まり</summary>
 public class NumberTests : Play
 {
     [Fact]

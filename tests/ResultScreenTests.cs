@@ -3,7 +3,7 @@ using System.Numerics;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J8 プレゼント動画, J13 シェア, J14 ランキング (結果画面のボタン)</summary>
+/// <summary>プレゼント動画, シェア, ランキング (結果画面のボタン)</summary>
 public class ResultScreenTests : Play
 {
     const string Default = "Canvas/Result/Default/";

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using S = GameManager.Status;
 
-/// <summary>J3 プレイ, J4 発射, J5 失敗, J6 結果, J9 リトライ</summary>
+/// <summary>プレイ, 発射, 失敗, 結果, リトライ</summary>
 public class RoundTests : Play
 {
     static Vector3 BallPos => Game.BallObject.transform.position;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Soomla.Store;
 using Xunit;
 
-/// <summary>J7 ショップ: ポイントでの強化, 課金はストア任せ, 価格と押せないボタン</summary>
+/// <summary>ショップ: ポイントでの強化, 課金はストア任せ, 価格と押せないボタン</summary>
 public class ShopTests : Play
 {
     const string Shop = "Canvas/Result/Shop/";

@@ -5,7 +5,7 @@ using Xunit;
 using S = GameManager.Status;
 using C = TutorialCommand.Cmd;
 
-/// <summary>J11 初回のチュートリアル (ボスの秘密は EnemyTests)</summary>
+/// <summary>初回のチュートリアル (ボスの秘密は EnemyTests)</summary>
 public class TutorialTests : Play
 {
     const string Caption = "Canvas/Tutorial/Root/Text";

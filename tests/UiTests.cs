@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J10 ポーズ, J12 サウンド, J15 プッシュ通知, J18 TestUI</summary>
+/// <summary>ポーズ, サウンド, プッシュ通知, TestUI</summary>
 public class UiTests : Play
 {
     const string PauseButton = "Canvas/Pause/ButtonPause";
