@@ -148,8 +148,8 @@ public class Define
 	public static readonly int MAX_STAGE = 5;
 	/// <summary> 最大のボス番号 </summary>
 	public static readonly int MAX_BOSS = 10;
-	/// <summary> ヴァイオレットリウォード時の効率 </summary>
-	public static readonly int RATE_VIREO_REWARD = 4;
+	/// <summary> ビデオリワード時の効率 </summary>
+	public static readonly int RATE_VIDEO_REWARD = 4;
 	/// <summary> チュートリアルの最大ステップ </summary>
 	public static readonly int TUTORIAL_LAST_NO = 10;
 	/// <summary> UI表示テキストBigValue用リスト </summary>

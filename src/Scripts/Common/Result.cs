@@ -123,7 +123,7 @@ public class Result : MonoBehaviour {
 	public void OnTapPresent()
 	{
 		VideoManager.Instance.Show(() => {
-			StartAddPoint(_Param.GetPoint * Define.RATE_VIREO_REWARD);
+			StartAddPoint(_Param.GetPoint * Define.RATE_VIDEO_REWARD);
 			IconPresent.SetActive(false);
 		});
 		SoundManager.Instance.PlaySe(SoundManager.Se.Decide);
