@@ -349,7 +349,7 @@ public class ParameterManager : Singleton<ParameterManager>
         (
           dPower  // 所持ボールのパワー
           * cal.RateB
-          * Singleton<GameManager>.Instance.ChildUnitNum
+          * GameManager.Instance.ChildUnitNum
           * cal.RateChildUnit
         );
 
@@ -379,7 +379,7 @@ public class ParameterManager : Singleton<ParameterManager>
         + (BigInteger)(
           iPower    // 所持ボールのパワー
           * (int)(cal.RateB * 10)
-          * (BigInteger)Singleton<GameManager>.Instance.ChildUnitNum
+          * (BigInteger)GameManager.Instance.ChildUnitNum
           * (int)(cal.RateChildUnit * 100)
           / 1000);
 

@@ -66,7 +66,7 @@ public class TutorialManager : Singleton<TutorialManager> {
 		IsTutorial = false;
 		Type = TutorialCommand.Type.None;
 
-		switch( Singleton<SaveManager>.Instance.Config.TutorialNo ) {
+		switch( SaveManager.Instance.Config.TutorialNo ) {
 		case 0:
 			IsTutorial = true; // チュートリアル実行.
 			Type = TutorialCommand.Type.Splash;
@@ -282,13 +282,13 @@ public class TutorialManager : Singleton<TutorialManager> {
 
 		case TutorialCommand.Cmd.Reflection: // 反射.
 			_Result = delegate() {
-				var rigid = Singleton<GameManager>.Instance.BallObject.GetComponent<Rigidbody2D>();
+				var rigid = GameManager.Instance.BallObject.GetComponent<Rigidbody2D>();
 				return rigid.isKinematic;
 			};
 			break;
 
 		case TutorialCommand.Cmd.Pause: // ゲーム中断.
-			Singleton<GameManager>.Instance.IsPause = ( bool )_Param;
+			GameManager.Instance.IsPause = ( bool )_Param;
 			_Result = delegate() {
 				return true;
 			};
@@ -305,15 +305,15 @@ public class TutorialManager : Singleton<TutorialManager> {
 			break;
 
 		case TutorialCommand.Cmd.Point:
-			Singleton<UIManager>.Instance.Result.StartAddPoint( (int)_Param);
+			UIManager.Instance.Result.StartAddPoint( (int)_Param);
 			_Result = delegate () {
 				return IsEndAction;
 			};
 			break;
 
 		case TutorialCommand.Cmd.Save: // チュートリアル進行度保存.
-			Singleton<SaveManager>.Instance.Config.TutorialNo = (int)_Param;
-            Singleton<SaveManager>.Instance.Save();
+			SaveManager.Instance.Config.TutorialNo = (int)_Param;
+            SaveManager.Instance.Save();
 			_Result = delegate() {
 				return true;
 			};

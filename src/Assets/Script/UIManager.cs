@@ -106,7 +106,7 @@ public class UIManager : Singleton<UIManager> {
 	//---------------------------------------------------------------------------
 	public void OnFailure() {
 		_Failure.OnOpen();
-		Singleton<SoundManager>.Instance.PlaySe( SoundManager.Se.Failure );
+		SoundManager.Instance.PlaySe( SoundManager.Se.Failure );
 	}
 
 	//---------------------------------------------------------------------------
@@ -176,9 +176,9 @@ public class UIManager : Singleton<UIManager> {
 		var is_allows = true;
 
 		// チュートリアルが組み込まれている時.
-		if( Singleton<TutorialManager>.Instance != null && Singleton<TutorialManager>.Instance.IsTutorial ) {
+		if( TutorialManager.Instance != null && TutorialManager.Instance.IsTutorial ) {
 			// コマンド判定.
-			switch( Singleton<TutorialManager>.Instance.CurrentCmd ) {
+			switch( TutorialManager.Instance.CurrentCmd ) {
 			case TutorialCommand.Cmd.TapScreen: // 画面をタップ.
 			case TutorialCommand.Cmd.TapButton: // ボタンをタップ.
 			case TutorialCommand.Cmd.WaitShot: // ボール射出待ち.

@@ -12,9 +12,9 @@ public class SoundSetting : MonoBehaviour
 
     void Start ()
     {
-        Singleton<SaveManager>.Instance.Load();
+        SaveManager.Instance.Load();
 
-        _IsOn = Singleton<SaveManager>.Instance.Config.IsSound;
+        _IsOn = SaveManager.Instance.Config.IsSound;
 
         ImageMusic.sprite = _IsOn ? BgmOn : BgmOff;
     }
@@ -26,7 +26,7 @@ public class SoundSetting : MonoBehaviour
     //ボタン押したら呼ぶ
     public void OnClick()
     {
-        if (!Singleton<FadeManager>.Instance.IsTransition ) {
+        if (!FadeManager.Instance.IsTransition ) {
             return;
         }
 
@@ -34,9 +34,9 @@ public class SoundSetting : MonoBehaviour
 
         ImageMusic.sprite = _IsOn ? BgmOn : BgmOff;
 
-        Singleton<SaveManager>.Instance.Config.IsSound = _IsOn;
-        Singleton<SaveManager>.Instance.Save();
+        SaveManager.Instance.Config.IsSound = _IsOn;
+        SaveManager.Instance.Save();
 
-        Singleton<SoundManager>.Instance.BgmConfigVolume = _IsOn ? 1f : 0f;
+        SoundManager.Instance.BgmConfigVolume = _IsOn ? 1f : 0f;
     }
 }

@@ -123,7 +123,7 @@ public class SoundManager : Singleton<SoundManager>
     // Use this for initialization
     void Start()
     {
-        BgmConfigVolume = Singleton<SaveManager>.Instance.Config.IsSound ? 1f : 0f;
+        BgmConfigVolume = SaveManager.Instance.Config.IsSound ? 1f : 0f;
     }
 
     // Update is called once per frame
@@ -177,7 +177,7 @@ public class SoundManager : Singleton<SoundManager>
     public void StopBgm(float time)
     {
         _PlayingBgm = (int)SoundManager.Bgm.None;
-        if (Singleton<SaveManager>.Instance.Config.IsSound)
+        if (SaveManager.Instance.Config.IsSound)
         {
             if (time > 0f)
             {
@@ -224,7 +224,7 @@ public class SoundManager : Singleton<SoundManager>
     public void PlaySe(Se type)
     {
         //再生しない設定だったら再生しない
-        if (!Singleton<SaveManager>.Instance.Config.IsSound)
+        if (!SaveManager.Instance.Config.IsSound)
         {
             return;
         }
@@ -260,7 +260,7 @@ public class SoundManager : Singleton<SoundManager>
     //指定した効果音をやめます
     public void StopSe(Se type)
     {
-        if (!Singleton<SaveManager>.Instance.Config.IsSound)
+        if (!SaveManager.Instance.Config.IsSound)
         {
             return;
         }

@@ -61,7 +61,7 @@ public class StageManager : Singleton<StageManager> {
 			_Stage[i].SetActive( false );
 		}
 		// レベルに合わせて、丸と背景のバージョンを変える
-		int size = Singleton<ParameterManager>.Instance.BallGrowth;
+		int size = ParameterManager.Instance.BallGrowth;
 		for ( int i = Define.StageVersionUpLevel.Length - 1; i >= 0; i -- ) {
 			if ( size >= Define.StageVersionUpLevel[i] ) {
 				_Stage[i].SetActive( true );
@@ -219,7 +219,7 @@ public class StageManager : Singleton<StageManager> {
 	/// </summary>
 	void UpdateSetup() {
 		// ゲームオーバーの場合なら実行せず
-		if ( Singleton<GameManager>.Instance.StatusGame != GameManager.Status.Setup ) {
+		if ( GameManager.Instance.StatusGame != GameManager.Status.Setup ) {
 			return;
 		}
 		// 次の処理へ（完了）
@@ -236,19 +236,19 @@ public class StageManager : Singleton<StageManager> {
 		s = Math.Max( 1 - _BallScaling, 0.01f );
 		_Stage[_StageLevel - 1].transform.localScale = new Vector3( s, s, 1 );
 		// ボール
-		float first = Define.BallScaling * Singleton<ParameterManager>.Instance.GetRateSize();
+		float first = Define.BallScaling * ParameterManager.Instance.GetRateSize();
 		first = Mathf.Clamp( first, Define.BallScaling, Define.BallScalingMax );
-		float second = Singleton<ParameterManager>.Instance.GetBallSize();
+		float second = ParameterManager.Instance.GetBallSize();
 		s = Mathf.Lerp( first, second, _BallScaling );
-		Singleton<GameManager>.Instance.BallObject.transform.localScale = new Vector3( s, s, 1 );
-		Singleton<GameManager>.Instance.Ball.SetPositionFromScaling( s );
+		GameManager.Instance.BallObject.transform.localScale = new Vector3( s, s, 1 );
+		GameManager.Instance.Ball.SetPositionFromScaling( s );
 		if ( _BallScaling >= 1 ) {
 			// ステージが更新された場合、前のステージの背景を改めて消す
 			_Stage[_StageLevel - 1].SetActive( false );
 			// 次の背景情報を反射スクリプトに伝える
 			ReflectionInstance.ReflectionObject = _Stage[_StageLevel].transform.Find( "Wall" ).Find( "lower" ).gameObject;
 			// ボールのスピード決定
-			Singleton<GameManager>.Instance.Ball.SetScaleAndSpeed();
+			GameManager.Instance.Ball.SetScaleAndSpeed();
 			// 次の処理へ
 			IsSetup = true;
 			_Update = new System.Action( Utility.Nothing );
@@ -265,7 +265,7 @@ public class StageManager : Singleton<StageManager> {
 		if ( _BossSet.Count > 0 ) {
 			for ( int i = 0; i < _BossSet.Count; i -- , i ++ ) {	// 要素を削除しながら先頭から処理する
 				// 背後から生成していく都合上、離れてからコチョコチョやる
-				if ( CreateEnemyPosY - Singleton<GameManager>.Instance.BallObject.transform.position.y > 50 ) {
+				if ( CreateEnemyPosY - GameManager.Instance.BallObject.transform.position.y > 50 ) {
 					break;
 				}
 				EnemyData em = _BossSet[i];
@@ -413,7 +413,7 @@ public class StageManager : Singleton<StageManager> {
 				}
 			}
 		};
-		int progress = Singleton<ParameterManager>.Instance.StageProgress;
+		int progress = ParameterManager.Instance.StageProgress;
 		int stageCount = progress - 1;		// 1始まりなので１引く
 		if ( stageCount <= 0 ) {
 			return;

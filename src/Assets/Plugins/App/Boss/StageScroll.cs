@@ -12,9 +12,9 @@ public class StageScroll : MonoBehaviour {
 	}
 	void Update () {
 		// 撃った時スクロールしてほしい
-		if ( Singleton<GameManager>.Instance.StatusGame == GameManager.Status.Shot ) {
+		if ( GameManager.Instance.StatusGame == GameManager.Status.Shot ) {
 			Vector2 speed = _TexScroll.Speed;
-			speed.y = ( ( Singleton<GameManager>.Instance.Ball.RigidVelocityY ) / Define.MaxReleaseSpeed ) * 2;	// どうやら速度×２っぽいので×２してやる
+			speed.y = ( ( GameManager.Instance.Ball.RigidVelocityY ) / Define.MaxReleaseSpeed ) * 2;	// どうやら速度×２っぽいので×２してやる
 			_TexScroll.Speed = speed;
 		}
 
