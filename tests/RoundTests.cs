@@ -157,7 +157,7 @@ public class RoundTests : Play
 
         GameManager old = Game;
         Run("click Canvas/Result/Default/Retry");
-        Assert.False(FadeManager.Instance.IsTransition);
+        Assert.False(FadeManager.Instance.CanTransition);
         Run("wait 0.2");
         Assert.InRange(FadeManager.Instance.Fade.color.a, 0.5f, 1f);
         Assert.True(Until(() => Game != old && Game.StatusGame == S.PreGame, 2));

@@ -11,7 +11,7 @@ public class Retry : MonoBehaviour {
 	}
 
 	public void OnTap(){
-		if(FadeManager.Instance.IsTransition == false){
+		if(FadeManager.Instance.CanTransition == false){
 			return;
 		}
 

@@ -26,7 +26,7 @@ public class SoundSetting : MonoBehaviour
     //ボタン押したら呼ぶ
     public void OnClick()
     {
-        if (!FadeManager.Instance.IsTransition ) {
+        if (!FadeManager.Instance.CanTransition ) {
             return;
         }
 

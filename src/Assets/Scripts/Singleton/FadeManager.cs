@@ -13,7 +13,7 @@ public class FadeManager : Singleton<FadeManager>
     private float _Timer;
 
     //フェードしていない（操作を受け付けられる）ときtrue
-    public bool IsTransition
+    public bool CanTransition
     {
         get;
         private set;
@@ -32,12 +32,12 @@ public class FadeManager : Singleton<FadeManager>
     //暗転し、真っ暗になったらコールバックを呼んで、明るく戻す
     public void BlackOut(float sec, Action cb)
     {
-        if (!IsTransition)
+        if (!CanTransition)
         {
             return;
         }
 
-        IsTransition = false;
+        CanTransition = false;
         _Sec = sec;
         _Timer = 0f;
         _Callback = cb;
@@ -75,7 +75,7 @@ public class FadeManager : Singleton<FadeManager>
 
         SetAlpha(0f);
         _Update = Utility.Nothing;
-        IsTransition = true;
+        CanTransition = true;
     }
 
     //フェード画像の不透明度
