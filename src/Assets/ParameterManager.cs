@@ -181,7 +181,7 @@ public class ParameterManager : Singleton<ParameterManager>
       {
         if (total <= Define.RANKING_MAX)
         {
-          RankingUtility.ReportScore((long)BigInteger.ToInt64(total));
+          RankingUtility.ReportScore(BigInteger.ToInt64(total));
         }
         else
         {
@@ -357,7 +357,7 @@ public class ParameterManager : Singleton<ParameterManager>
       dTotal = System.Math.Ceiling(dTotal * 10) * 0.1f;
 
       // 代入
-      Energy = (BigInteger)(ulong)dTotal;
+      Energy = (ulong)dTotal;
     }
     else
     {
@@ -373,13 +373,13 @@ public class ParameterManager : Singleton<ParameterManager>
       double dSpeed = GetRateFirstSpeed() * (1 + cal.RateSpeed * BoundNum) * System.Math.Pow(Define.JustShotRate, JustBoundNum);
 
       // 最終的なエネルギー
-      BigInteger iTotal = iPowerGrowth * (BigInteger)BoundNum * (BigInteger)(int)(cal.RateA * 10) / 10
-        + iPower * (BigInteger)(int)(cal.RateB * 10) / 10                                                                                          // 所持ボールのパワー
-        + (BigInteger)((int)(dSpeed * 10) / 10 * (int)(cal.RateC * 10) / 10)                             // 所持ボールの速さ
-        + (BigInteger)(
+      BigInteger iTotal = iPowerGrowth * BoundNum * (int)(cal.RateA * 10) / 10
+        + iPower * (int)(cal.RateB * 10) / 10                                                                                          // 所持ボールのパワー
+        + (int)(dSpeed * 10) / 10 * (int)(cal.RateC * 10) / 10                             // 所持ボールの速さ
+        + (
           iPower    // 所持ボールのパワー
           * (int)(cal.RateB * 10)
-          * (BigInteger)GameManager.Instance.ChildUnitNum
+          * GameManager.Instance.ChildUnitNum
           * (int)(cal.RateChildUnit * 100)
           / 1000);
 

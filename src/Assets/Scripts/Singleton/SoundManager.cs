@@ -155,7 +155,7 @@ public class SoundManager : Singleton<SoundManager>
 
         //再生開始
         {
-            _CurrentBgm = _Bgm[(int)_PlayingBgm];
+            _CurrentBgm = _Bgm[_PlayingBgm];
             _CurrentBgm.Play();
             if (time > 0f)
             {

@@ -108,7 +108,7 @@ public class StageManager : Singleton<StageManager> {
 	void AddEnemy( int type, GameObject go, int len ) {
 		List<GameObject> list = new List<GameObject>();
 		for ( int i = 0; i < len; i ++ ) {
-			GameObject clone = (GameObject)GameObject.Instantiate( go );
+			GameObject clone = GameObject.Instantiate( go );
 			clone.SetActive( false );
 			clone.transform.parent = _ParentEnemyPool;
 			list.Add( clone );
