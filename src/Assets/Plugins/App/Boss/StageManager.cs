@@ -22,7 +22,7 @@ public class StageManager : Singleton<StageManager> {
 	/// このステージは何ステージ目になるのか？
 	/// </summary>
 	public int Progress	{ get; set; }
-	System.Action _Update = new System.Action( Utility.Nothing );
+	System.Action _Update = Utility.Nothing;
 	/// <summary>
 	/// 初期化
 	/// </summary>
@@ -46,8 +46,8 @@ public class StageManager : Singleton<StageManager> {
 	private void Awake() {
 	}
 	void Start() {
-		_Update = new System.Action( Utility.Nothing );
-		_Update = new System.Action( UpdateSetup );
+		_Update = Utility.Nothing;
+		_Update = UpdateSetup;
 
 		_StageEnemy = GameObject.Find( Define.PATH_STAGE_ENEMY );
 		_StageRoot = GameObject.Find( Define.PATH_STAGE_ROOT );
@@ -224,7 +224,7 @@ public class StageManager : Singleton<StageManager> {
 		}
 		// 次の処理へ（完了）
 		IsSetup = true;
-		_Update = new System.Action( Utility.Nothing );
+		_Update = Utility.Nothing;
 	}
 	// 小さくなる演出
 	void UpdateSetupScaling() {
@@ -251,7 +251,7 @@ public class StageManager : Singleton<StageManager> {
 			GameManager.Instance.Ball.SetScaleAndSpeed();
 			// 次の処理へ
 			IsSetup = true;
-			_Update = new System.Action( Utility.Nothing );
+			_Update = Utility.Nothing;
 		}
 	}
 	/// <summary>
