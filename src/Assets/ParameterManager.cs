@@ -425,9 +425,7 @@ public class ParameterManager : Singleton<ParameterManager>
   /// </summary>
   public float GetBallSize()
   {
-    float speed = Define.BallScaling * GetRateSize();
-
-    return speed;
+    return Define.BallScaling * GetRateSize();
   }
 
   /// <summary>
