@@ -65,7 +65,7 @@ public class ResultPopup : PopupBase {
 		finish = true;
 		while(finish){
 			finish = UpdatePoint(ref show, param.Energy);
-			_Text[1].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
+			_Text[(int)Type.Energy].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
 			yield return new WaitForEndOfFrame();
 		}
 
@@ -74,7 +74,7 @@ public class ResultPopup : PopupBase {
 		finish = true;
 		while(finish){
 			finish = UpdatePoint(ref show, param.BrokeNum);
-			_Text[2].text = string.Format(Define.TEXT_RESULT_BROKE, show);
+			_Text[(int)Type.Broke].text = string.Format(Define.TEXT_RESULT_BROKE, show);
 			yield return new WaitForEndOfFrame();
 		}
 
@@ -83,7 +83,7 @@ public class ResultPopup : PopupBase {
 		finish = true;
 		while(finish){
 			finish = UpdatePoint(ref show, param.GetPoint);
-			_Text[3].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
+			_Text[(int)Type.Point].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
 			yield return new WaitForEndOfFrame();
 		}
 
@@ -92,7 +92,7 @@ public class ResultPopup : PopupBase {
 		finish = true;
 		while(finish){
 			finish = UpdatePoint(ref show, param.Point);
-			_Text[4].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
+			_Text[(int)Type.TotalPoint].text = Utility.GetTextBigValue(Define.TEXT_BIG_VALUE, show);
 			yield return new WaitForEndOfFrame();
 		}
 
