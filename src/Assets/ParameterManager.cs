@@ -26,32 +26,32 @@ public class ParameterManager : Singleton<ParameterManager>
   /// <summary>
   /// 所持ボールレベル.
   /// </summary>
-  public int BallSize { get { return _BallLevel[0]; } }
-  public BigInteger BallSizePrice { get { return _BallPrice[0]; } }
+  public int BallSize { get { return _BallLevel[(int)Define.ItemType.Size]; } }
+  public BigInteger BallSizePrice { get { return _BallPrice[(int)Define.ItemType.Size]; } }
 
   /// <summary>
   /// 所持ボールレベル.
   /// </summary>
-  public int BallPower { get { return _BallLevel[1]; } }
-  public BigInteger BallPowerPrice { get { return _BallPrice[1]; } }
+  public int BallPower { get { return _BallLevel[(int)Define.ItemType.Power]; } }
+  public BigInteger BallPowerPrice { get { return _BallPrice[(int)Define.ItemType.Power]; } }
 
   /// <summary>
   /// 所持ボールレベル.
   /// </summary>
-  public int BallNum { get { return _BallLevel[2]; } }
-  public BigInteger BallNumPrice { get { return _BallPrice[2]; } }
+  public int BallNum { get { return _BallLevel[(int)Define.ItemType.Num]; } }
+  public BigInteger BallNumPrice { get { return _BallPrice[(int)Define.ItemType.Num]; } }
 
   /// <summary>
   /// 所持ボールレベル.
   /// </summary>
-  public int BallSpeed { get { return _BallLevel[3]; } }
-  public BigInteger BallSpeedPrice { get { return _BallPrice[3]; } }
+  public int BallSpeed { get { return _BallLevel[(int)Define.ItemType.Speed]; } }
+  public BigInteger BallSpeedPrice { get { return _BallPrice[(int)Define.ItemType.Speed]; } }
 
   /// <summary>
   /// 所持ボールレベル.
   /// </summary>
-  public int BallGrowth { get { return _BallLevel[4]; } }
-  public BigInteger BallGrowthPrice { get { return _BallPrice[4]; } }
+  public int BallGrowth { get { return _BallLevel[(int)Define.ItemType.Growth]; } }
+  public BigInteger BallGrowthPrice { get { return _BallPrice[(int)Define.ItemType.Growth]; } }
 
   /// <summary>
   /// エネルギー.
@@ -99,8 +99,8 @@ public class ParameterManager : Singleton<ParameterManager>
   public int StageProgress { get; set; }
 
   private SaveManager _Save;
-  private int[] _BallLevel = new int[5];
-  private BigInteger[] _BallPrice = new BigInteger[5];
+  private int[] _BallLevel = new int[(int)Define.ItemType.Max];
+  private BigInteger[] _BallPrice = new BigInteger[(int)Define.ItemType.Max];
   #endregion
 
   #region Public
@@ -117,11 +117,11 @@ public class ParameterManager : Singleton<ParameterManager>
     Point = new BigInteger(_Save.Param.Point);
 
     // 各レベルを設定
-    _BallLevel[0] = _Save.Param.BallSize;
-    _BallLevel[1] = _Save.Param.BallPower;
-    _BallLevel[2] = _Save.Param.BallNum;
-    _BallLevel[3] = _Save.Param.BallSpeed;
-    _BallLevel[4] = _Save.Param.BallGrowth;
+    _BallLevel[(int)Define.ItemType.Size] = _Save.Param.BallSize;
+    _BallLevel[(int)Define.ItemType.Power] = _Save.Param.BallPower;
+    _BallLevel[(int)Define.ItemType.Num] = _Save.Param.BallNum;
+    _BallLevel[(int)Define.ItemType.Speed] = _Save.Param.BallSpeed;
+    _BallLevel[(int)Define.ItemType.Growth] = _Save.Param.BallGrowth;
     LevelUp(Define.ItemType.Size, 0);
     LevelUp(Define.ItemType.Power, 0);
     LevelUp(Define.ItemType.Num, 0);
@@ -434,11 +434,11 @@ public class ParameterManager : Singleton<ParameterManager>
   public void UpdateParam()
   {
     // 各レベルを設定
-    _BallLevel[0] = _Save.Param.BallSize;
-    _BallLevel[1] = _Save.Param.BallPower;
-    _BallLevel[2] = _Save.Param.BallNum;
-    _BallLevel[3] = _Save.Param.BallSpeed;
-    _BallLevel[4] = _Save.Param.BallGrowth;
+    _BallLevel[(int)Define.ItemType.Size] = _Save.Param.BallSize;
+    _BallLevel[(int)Define.ItemType.Power] = _Save.Param.BallPower;
+    _BallLevel[(int)Define.ItemType.Num] = _Save.Param.BallNum;
+    _BallLevel[(int)Define.ItemType.Speed] = _Save.Param.BallSpeed;
+    _BallLevel[(int)Define.ItemType.Growth] = _Save.Param.BallGrowth;
   }
   #endregion
 }
