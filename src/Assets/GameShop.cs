@@ -158,16 +158,16 @@ public class GameShop : MonoBehaviour
       int LimitUp = 5;
 
       // ボタン押下処理
-      _ButtonList[0].interactable = _Param.BallSize < LimitUp;
-      _ButtonList[1].interactable = _Param.BallPower < LimitUp;
-      _ButtonList[2].interactable = _Param.BallNum < LimitUp;
-      _ButtonList[3].interactable = _Param.BallSpeed < LimitUp;
-      _ButtonList[4].interactable = _Param.BallGrowth < LimitUp;
-      _ButtonList[0].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallSize < LimitUp);
-      _ButtonList[1].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallPower < LimitUp);
-      _ButtonList[2].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallNum < LimitUp);
-      _ButtonList[3].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallSpeed < LimitUp);
-      _ButtonList[4].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallGrowth < LimitUp);
+      _ButtonList[(int)ButtonType.Size].interactable = _Param.BallSize < LimitUp;
+      _ButtonList[(int)ButtonType.Power].interactable = _Param.BallPower < LimitUp;
+      _ButtonList[(int)ButtonType.Num].interactable = _Param.BallNum < LimitUp;
+      _ButtonList[(int)ButtonType.Speed].interactable = _Param.BallSpeed < LimitUp;
+      _ButtonList[(int)ButtonType.Growth].interactable = _Param.BallGrowth < LimitUp;
+      _ButtonList[(int)ButtonType.Size].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallSize < LimitUp);
+      _ButtonList[(int)ButtonType.Power].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallPower < LimitUp);
+      _ButtonList[(int)ButtonType.Num].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallNum < LimitUp);
+      _ButtonList[(int)ButtonType.Speed].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallSpeed < LimitUp);
+      _ButtonList[(int)ButtonType.Growth].transform.FindChild("Tutorial").gameObject.SetActive(_Param.BallGrowth < LimitUp);
 
       if (_Param.BallSize >= LimitUp
         && _Param.BallPower >= LimitUp
@@ -300,11 +300,11 @@ public class GameShop : MonoBehaviour
     }
 
     // ボタン押下処理
-    _ButtonList[0].interactable = _Param.Point >= _Param.BallSizePrice;
-    _ButtonList[1].interactable = _Param.Point >= _Param.BallPowerPrice;
-    _ButtonList[2].interactable = _Param.Point >= _Param.BallNumPrice;
-    _ButtonList[3].interactable = _Param.Point >= _Param.BallSpeedPrice;
-    _ButtonList[4].interactable = _Param.Point >= _Param.BallGrowthPrice;
+    _ButtonList[(int)ButtonType.Size].interactable = _Param.Point >= _Param.BallSizePrice;
+    _ButtonList[(int)ButtonType.Power].interactable = _Param.Point >= _Param.BallPowerPrice;
+    _ButtonList[(int)ButtonType.Num].interactable = _Param.Point >= _Param.BallNumPrice;
+    _ButtonList[(int)ButtonType.Speed].interactable = _Param.Point >= _Param.BallSpeedPrice;
+    _ButtonList[(int)ButtonType.Growth].interactable = _Param.Point >= _Param.BallGrowthPrice;
     
   }
 
