@@ -97,10 +97,10 @@ public class EffectManager : Singleton<EffectManager>
 	{
 		_Effect = GameObject.Find(Define.HIERARCHY_PARTICLE).transform;
 
-		GameObject[] gameObject = new GameObject[(int)Def.MAX];
+		GameObject[] prefabs = new GameObject[(int)Def.MAX];
 		for (int i = 0; i < (int)Def.MAX; i++)
 		{
-			gameObject[i] = Resources.Load(_Path[i]) as GameObject;
+			prefabs[i] = Resources.Load(_Path[i]) as GameObject;
 		}
 
 		for (int i = 0; i < (int)Def.MAX; i++)
@@ -109,7 +109,7 @@ public class EffectManager : Singleton<EffectManager>
 
 			for (int j = 0; j < _PoolNum[i]; j++)
 			{
-				GameObject work = GameObject.Instantiate(gameObject[i]);
+				GameObject work = GameObject.Instantiate(prefabs[i]);
 				work.SetActive(false);
 				poolList.Add(work);
 				work.transform.SetParent(_Effect);
