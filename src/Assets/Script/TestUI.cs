@@ -12,7 +12,7 @@ public class TestUI : MonoBehaviour
 	public Text TextStart;
 	public Text TextEnd;
 	
-	System.Numerics.BigInteger _Tmp = 0;
+	System.Numerics.BigInteger _MovePerFrame = 0;
 	System.Numerics.BigInteger _Start;
 	System.Numerics.BigInteger _End;
 	
@@ -28,16 +28,16 @@ public class TestUI : MonoBehaviour
 	
 	void Update()
 	{
-		if (_Tmp <= 0)
+		if (_MovePerFrame <= 0)
 		{
 			return;
 		}
 
-		System.Numerics.BigInteger add = _Tmp;
+		System.Numerics.BigInteger add = _MovePerFrame;
 		if (add > _Start)
 		{
 			add = _Start;
-			_Tmp = 0;
+			_MovePerFrame = 0;
 		}
 
 		_Start -= add;
@@ -66,6 +66,6 @@ public class TestUI : MonoBehaviour
 	{
 		UIManager.Instance.IsTapButton = true;
 
-		_Tmp = _Start / 30;
+		_MovePerFrame = _Start / 30;
 	}
 }
